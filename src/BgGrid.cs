@@ -561,10 +561,9 @@ public class BgGrid : MonoBehaviour {
 
     public void ExportEvent()
     {
-        string ss = Application.dataPath;
+        string ss = Application.dataPath + "/../";
         string filename = @"passInfo.txt";
-        // Appends one line per export; dataPath is concatenated without a separator, so the file
-        // sits beside the data folder, not in it.
+        // Appends one line per export to passInfo.txt beside the data folder, not in it.
         using (StreamWriter sr = new StreamWriter(ss + filename, true))
         {
             string str = TouchcellToString();

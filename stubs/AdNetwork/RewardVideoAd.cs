@@ -1,0 +1,21 @@
+// Stand-in for the rewarded-video ad network (no real network, no sign-in): a load makes one video
+// ready; a show plays a ready video to its end at once and reports the reward.
+using System;
+
+namespace AdNetwork {
+    public class RewardVideoAd {
+        public bool IsReady { get; private set; }
+
+        public void Load() {
+            IsReady = true;
+        }
+
+        public void Show(Action onRewardVerify) {
+            if (!IsReady) {
+                return;
+            }
+            IsReady = false;
+            onRewardVerify();
+        }
+    }
+}
