@@ -4,17 +4,17 @@ using System;
 
 namespace AdNetwork {
     public class RewardVideoAd {
-        public bool IsReady { get; private set; }
+        private bool isReady;
 
         public void Load() {
-            IsReady = true;
+            isReady = true;
         }
 
         public void Show(Action onRewardVerify) {
-            if (!IsReady) {
+            if (!isReady) {
                 return;
             }
-            IsReady = false;
+            isReady = false;
             onRewardVerify();
         }
     }
