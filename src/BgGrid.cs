@@ -221,7 +221,7 @@ public class BgGrid : MonoBehaviour {
 
     private BgGridCell  CreateGridCell(int row,int col,float gridSize,Vector2 pos0)
     {
-        BgGridCell cell = GameObject.Instantiate(cellPrefab,this.transform) as BgGridCell;
+        BgGridCell cell = GameObject.Instantiate(cellPrefab,this.transform);
         cell.InitInfo();
         cell.ResetLine();
         cell.row = row;

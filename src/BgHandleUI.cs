@@ -22,7 +22,7 @@ public class BgHandleUI : MonoBehaviour, IUIManager {
     {
         for (int i = 0; i < 12; i++)
         {
-            BgSelcell cell = UnityEngine.Object.Instantiate(iconPrefab, bgCellRoot.transform) as BgSelcell;
+            BgSelcell cell = UnityEngine.Object.Instantiate(iconPrefab, bgCellRoot.transform);
             bgIconArr[i] = cell;
             cell.iconId = i;
             cell.InitInfo();

@@ -22,7 +22,7 @@ public class SelPassUI : MonoBehaviour, IUIManager {
         int total = GlobaleData.GetTotalPassSize(Game.Instance.GameMode);
         for (int i = 1; i <= total; i++)
         {
-            PassSelcell cell = UnityEngine.Object.Instantiate(cellPrefab, cellRoot.transform) as PassSelcell;
+            PassSelcell cell = UnityEngine.Object.Instantiate(cellPrefab, cellRoot.transform);
             cell.passId = i;
             cell.InitInfo();
             cellList.Add(cell);

@@ -12,7 +12,7 @@ namespace UnityEngine {
 
         // A destroyed object, like a missing one, tests false.
         public static implicit operator bool(Object obj) {
-            return (object)obj != null && !obj.destroyed;
+            return obj is not null && !obj.destroyed;
         }
 
         // Copies the object's whole GameObject with its components and children under parent;
