@@ -107,9 +107,7 @@ public class BgGrid : MonoBehaviour {
         }
         else
         {
-            int startCount = int.Parse(mapInfoArr[0]);
-
-            row = startCount;
+            row = int.Parse(mapInfoArr[0]);
             col = row;
 
             gridCellRow = row;
@@ -126,9 +124,6 @@ public class BgGrid : MonoBehaviour {
         float gridH = Mathf.Min(gridW, (screenH - (sel_H + sel_W))) ; //考虑到中间层的高度
 
         gridW = gridH;
-
-        float gridAreaH = gridH;
-        float gridAreaW = gridW;
 
         // Example: a 600-pixel grid of size 5 gives 120-pixel cells.
         float cellW = gridW/ row;
@@ -285,12 +280,7 @@ public class BgGrid : MonoBehaviour {
         // Seeds Unity's global random state, which also affects any other Random use.
         int seed = passId * passId + 2 * passId + 100;
         Random.InitState(seed);
-        int lightCount = passId - 0;
         Debug.Log("RandomPassInfo :passid = " + passId);
-        List<int> randomList = new List<int>();
-
-        int row = gridCellRow;
-        int col = gridCellCol;
     }
 
     private void ClickGrid(BgGridCell curCell,bool isDemo)
@@ -401,17 +391,14 @@ public class BgGrid : MonoBehaviour {
     }
     //操作小格子
     private void HandleTouchByRowCol(int row,int col) {
-        int curRow = row;
-        int curCol = col;
-
         // Ignore repeated input on the cell already at the path's head.
-        if (curRow != curTouchRow || curCol != curTouchCol)
+        if (row != curTouchRow || col != curTouchCol)
         {
 
-            bool isCanUse = IsCanUseCell(curRow, curCol);
+            bool isCanUse = IsCanUseCell(row, col);
             if (isCanUse)
             {
-                BgGridCell touchCell = bgGridCellArr[curRow, curCol];
+                BgGridCell touchCell = bgGridCellArr[row, col];
                 int total = touchCellList.Count;
                 bool isBack = false;
                 if (2 <= total)
@@ -444,8 +431,8 @@ public class BgGrid : MonoBehaviour {
 
                 // Only updated after a step is accepted, so a refused cell leaves the head
                 // unchanged.
-                curTouchRow = curRow;
-                curTouchCol = curCol;
+                curTouchRow = row;
+                curTouchCol = col;
 
                 ShowLine();
             }
@@ -457,8 +444,6 @@ public class BgGrid : MonoBehaviour {
     private void HandelTouch(Vector2 touchPos)
     {
 
-        int screenW = Screen.width;
-        int screenH = Screen.height;
         float gridHW = gridCellRow * curcellSize;
         
 
@@ -482,9 +467,8 @@ public class BgGrid : MonoBehaviour {
 
             // Example: grid size 4, touch in the lowest band (curRow 0) gives row 3.
             int row = gridCellRow - curRow - 1;
-            int col = curCol;
             
-            HandleTouchByRowCol(row, col);
+            HandleTouchByRowCol(row, curCol);
 
             if (IsWin() && !isMakePass)
             {

@@ -138,14 +138,12 @@ public class BgGridCell : MonoBehaviour {
     public void SetContenSize(float w,float h)
     {
         Vector2 size = new Vector2(w,h);
-        GameObject go = gameObject;
-        go.GetComponent<RectTransform>().sizeDelta = size;
+        gameObject.GetComponent<RectTransform>().sizeDelta = size;
 
-        Vector2 size2 = new Vector2(w, h);
-        top.GetComponent<RectTransform>().sizeDelta = size2;
-        bottom.GetComponent<RectTransform>().sizeDelta = size2;
-        left.GetComponent<RectTransform>().sizeDelta = size2;
-        right.GetComponent<RectTransform>().sizeDelta = size2;
+        top.GetComponent<RectTransform>().sizeDelta = size;
+        bottom.GetComponent<RectTransform>().sizeDelta = size;
+        left.GetComponent<RectTransform>().sizeDelta = size;
+        right.GetComponent<RectTransform>().sizeDelta = size;
     }
 
     public void TouchCellEvent() {
