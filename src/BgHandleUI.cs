@@ -14,13 +14,13 @@ public class BgHandleUI : MonoBehaviour, IUIManager {
     private GameObject bgCellRoot;
 
     /// <summary>
-    /// Size must match the 12 used in Init and UpdateCells.
+    /// The skin slots, by icon id.
     /// </summary>
     private BgSelcell[] bgIconArr = new BgSelcell[12];
 
     public void Init()
     {
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < bgIconArr.Length; i++)
         {
             BgSelcell cell = UnityEngine.Object.Instantiate(iconPrefab, bgCellRoot.transform);
             bgIconArr[i] = cell;
@@ -33,7 +33,7 @@ public class BgHandleUI : MonoBehaviour, IUIManager {
     public void UpdateCells()
     {
         int selIconId = GameData.GetCurIconId();
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < bgIconArr.Length; i++)
         {
             BgSelcell cell = bgIconArr[i];
             // Stored flag is 1 for unlocked; any other value counts as locked.
