@@ -545,15 +545,14 @@ public class BgGrid : MonoBehaviour {
 
     public void ExportEvent()
     {
-        string ss = Application.dataPath + "/../";
+        string dir = Application.dataPath + "/../";
         string filename = @"passInfo.txt";
         // Appends one line per export to passInfo.txt beside the data folder, not in it.
-        using (StreamWriter sr = new StreamWriter(ss + filename, true))
+        using (StreamWriter writer = new StreamWriter(dir + filename, true))
         {
-            string str = TouchcellToString();
-            sr.WriteLine(str);
+            writer.WriteLine(TouchcellToString());
         }
 
-        Debug.Log("path = " + ss + filename);
+        Debug.Log("path = " + dir + filename);
     }
 }
